@@ -115,10 +115,10 @@ namespace SolvaLin.Web.UI.WebControls
                 {
                     TableCell cell = AddRow(table, table.Rows.GetRowIndex(selected) + 1, span);
                     DetailTemplate.InstantiateIn(cell);
-                    GridViewRow detail = (GridViewRow)cell.Parent;
-                    detail.DataItem = selectedDataItem;
                     if (dataBinding)
                     {
+                        GridViewRow detail = (GridViewRow)cell.Parent;
+                        detail.DataItem = selectedDataItem;
                         detail.DataBind();
                     }
                 }
