@@ -41,5 +41,12 @@ namespace SolvaLin.Web.UI.Tests
             Assert.True(grid.DroppedDown);
             Assert.Equal("07.03.2026", text);
         }
+
+        [Fact]
+        public void EditValueGivesTextBackAsItIsWhenNoDateIsPicked()
+        {
+            PropertyGrid grid = new PropertyGrid();
+            Assert.Equal("7 March", new DateTimeStringEditor().EditValue(grid, grid, "7 March"));
+        }
     }
 }
