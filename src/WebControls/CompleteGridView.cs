@@ -203,9 +203,10 @@ namespace SolvaLin.Web.UI.WebControls
             foreach (object item in items)
             {
                 int matched = 0;
+                PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(item);
                 foreach (string term in terms)
                 {
-                    foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(item))
+                    foreach (PropertyDescriptor property in properties)
                     {
                         string value = Convert.ToString(property.GetValue(item));
                         int at = value.IndexOf(term, StringComparison.OrdinalIgnoreCase);
